@@ -607,6 +607,30 @@ public partial class PG_FundsView : BasePage
     }
 
     /// <summary>
+    /// Triggered when any change upon Move To dropdownlist
+    /// </summary>
+    /// <param name="source"></param>
+    /// <param name="e"></param>
+    protected void ddlMoveTo_SelectedIndexChanged(object source, EventArgs e)
+    {
+        Hashtable htin = new Hashtable();
+        htin.Add("ConnectionString", ConnectionString);
+        htin.Add("ClientID", ClientId);
+        htin.Add("ProductCode", ddlMoveTo.SelectedItem.Value);
+        htin.Add("sPeriodicity", Periodicity);
+        htin.Add("logHeader", GrpCode + "~" + ClientId);
+
+        Hashtable htbalResult = ServiceCommon.Run("ClientFundTransfer.GetClientAmcProdBalance", htin);
+
+        if (htbalResult.Contains("Exception"))
+        {
+            lblMessage.Text = $"An error occurred while processing your request. Please try again. Error: {htbalResult["Exception"]}";
+            return;
+        }
+        lblToBalance.Text = ((decimal)htbalResult["nBalance"]).ToString("N2");
+    }
+
+    /// <summary>
     /// Triggered when any change upon FROM AMC dropdownlist
     /// </summary>
     /// <param name="source"></param>

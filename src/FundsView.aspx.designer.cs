@@ -96,6 +96,7 @@ public partial class PG_FundsView
 
         smFundsView = new ScriptManager();
         smFundsView.ID = "smFundsView";
+        smFundsView.Scripts.Add(new ScriptReference("FundsView.js"));
         form.Controls.Add(smFundsView);
         AddLiteral(form, "\r\n\r\n    ");
 
@@ -435,6 +436,7 @@ public partial class PG_FundsView
         btnWDClear.Text = "Clear";
         btnWDClear.CssClass = "btn";
         btnWDClear.OnClientClick = "javascript:return ClearWithdrawFunds();";
+        btnWDClear.Click += new EventHandler(btnWDClear_Click);
         dvWithdrawFund.Controls.Add(btnWDClear);
 
         AddLiteral(dvWithdrawFund, "&nbsp;\r\n</td>\r\n</tr>\r\n</table>\r\n");

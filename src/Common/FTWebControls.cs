@@ -1,0 +1,16 @@
+using System.Web.UI.WebControls;
+
+namespace FTWebControl
+{
+    public class FTWebButton : Button
+    {
+    }
+
+    public class FTWebLiteral : Literal
+    {
+    }
+
+    public class FTWebLabel : Label
+    {
+    }
+}

@@ -1,0 +1,57 @@
+using System.Collections.Generic;
+using System.Text.RegularExpressions;
+using Xunit;
+
+/// <summary>The jobs of the funds page, through the running site.</summary>
+[Collection("Site")]
+public class FundsPageTests
+{
+    private const string ClientProducts = "0=Select, P101=Alpha Liquid Fund, P102=Alpha Ultra Short Fund, P201=Beta Money Market Fund";
+
+    public FundsPageTests(Site site)
+    {
+        site.Reset();
+    }
+
+    [Fact]
+    public void SignedInPageCarriesTheClientAndListsHisProducts()
+    {
+        Browser browser = Browser.SignedIn();
+        Dictionary<string, string> fields = browser.Fields();
+
+        Assert.Equal(new[] { "D01", "G01", "7", "C1001" }, new[] { fields["hdDealerCode"], fields["hdGroupCode"], fields["hdGroupId"], fields["hdClientId"] });
+        Assert.Equal(ClientProducts, browser.Options("ddlMoveFrom").Replace("*", ""));
+        Assert.Equal(ClientProducts, browser.Options("ddlWDFrom").Replace("*", ""));
+        Assert.Contains(">No records found<", browser.Page);
+    }
+
+    [Fact]
+    public void WithoutSessionThePageSendsToTheSignInWithTheMessage()
+    {
+        Browser browser = new Browser();
+        string sUrl = Regex.Match(browser.Get("FundsView.aspx"), @"RedirectToUrl\('\.\./([^']+)'\)").Groups[1].Value;
+
+        Assert.StartsWith("common/Login.aspx?Msg=", sUrl);
+        Assert.Contains("Your session has expired. Please sign in again.", browser.Get(sUrl));
+    }
+
+    [Fact]
+    public void WithdrawFromShowsTheProductsBalance()
+    {
+        Browser browser = Browser.SignedIn();
+
+        browser.PostBack("ddlWDFrom", "ddlWDFrom", "P102");
+        Assert.Equal("10,000.00", browser.Text("lblWDBalance"));
+        browser.PostBack("ddlWDFrom", "ddlWDFrom", "0");
+        Assert.Equal("0.00", browser.Text("lblWDBalance"));
+    }
+
+    [Fact]
+    public void CsvLinkAnswersWithTheReportFile()
+    {
+        Browser browser = Browser.SignedIn();
+
+        browser.PostBack("FTReportGridUC1$lnkCSV");
+        Assert.Equal("attachment; filename=Funds.csv", string.Join(";", browser.Response.Content.Headers.GetValues("Content-Disposition")));
+    }
+}
