@@ -54,4 +54,48 @@ public class FundsPageTests
         browser.PostBack("FTReportGridUC1$lnkCSV");
         Assert.Equal("attachment; filename=Funds.csv", string.Join(";", browser.Response.Content.Headers.GetValues("Content-Disposition")));
     }
+
+    [Fact]
+    public void ConfiguredMoveFromLoadsDestinationsBalanceAndGrid()
+    {
+        Browser browser = Browser.SignedIn();
+
+        browser.PostBack("ddlMoveFrom", "ddlMoveFrom", "P101");
+        Assert.Equal("0=Select, *P102=Alpha Ultra Short Fund MinAmount:1000.00, P202=Beta Overnight Fund MinAmount:100.00", browser.Options("ddlMoveTo"));
+        Assert.Equal("23,000.00", browser.Text("lblFromBalance"));
+        Assert.Matches("<tr class=\"tcH\">\\s*<td[^>]*>Alpha Liquid Fund</td><td[^>]*>25,000.00</td>", browser.Page);
+        Assert.Matches("<td[^>]*>Alpha Ultra Short Fund</td><td[^>]*>10,000.00</td>\\s*</tr><tr class=\"grdRows stTxt\">\\s*<td[^>]*>Beta Money Market Fund</td><td[^>]*>5,000.00</td>", browser.Page);
+    }
+
+    [Fact]
+    public void MoveFromWithoutDestinationSaysSo()
+    {
+        Browser browser = Browser.SignedIn();
+
+        browser.PostBack("ddlMoveFrom", "ddlMoveFrom", "P201");
+        Assert.Equal("Unit Allocation is not configured for this Product.", browser.Text("lblMessage"));
+    }
+
+    [Fact]
+    public void MoveToShowsTheClientsBalanceInIt()
+    {
+        Site.Sql("INSERT INTO ClientProduct (sClientId, sProductCode, nBalance) VALUES ('C1001', 'P202', 750);");
+        Browser browser = Browser.SignedIn();
+        browser.PostBack("ddlMoveFrom", "ddlMoveFrom", "P101");
+
+        browser.PostBack("ddlMoveTo", "ddlMoveTo", "P202");
+        Assert.Equal("750.00", browser.Text("lblToBalance"));
+    }
+
+    [Fact]
+    public void RefreshShowsWhatTheDatabaseHoldsNow()
+    {
+        Browser browser = Browser.SignedIn();
+        browser.PostBack("ddlMoveFrom", "ddlMoveFrom", "P101");
+
+        Site.Sql("UPDATE ClientProduct SET nBalance = 30000 WHERE sProductCode = 'P101';");
+        browser.PostBack("btnRefresh");
+        Assert.Equal("28,000.00", browser.Text("lblFromBalance"));
+        Assert.Matches("<td[^>]*>Alpha Liquid Fund</td><td[^>]*>30,000.00</td>", browser.Page);
+    }
 }
