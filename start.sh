@@ -19,6 +19,7 @@ pid $run/nginx.pid;
 events {}
 http {
     access_log $run/access.log;
+    charset utf-8;
     client_body_temp_path $run/body;
     fastcgi_temp_path $run/fastcgi;
     proxy_temp_path $run/proxy;
