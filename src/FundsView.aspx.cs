@@ -376,7 +376,9 @@ public partial class PG_FundsView : BasePage
                 return;
         }
 
+        string sMessage = lblMessage.Text;
         ddlMoveFrom_SelectedIndexChanged(null, null);
+        if (sMessage != "") lblMessage.Text = sMessage;
     }
 
     /// <summary>
@@ -415,6 +417,8 @@ public partial class PG_FundsView : BasePage
         htParams.Add("ClientID", ClientId);
         htParams.Add("CurrentFromProduct", ddlWDFrom.SelectedItem.Value);
         htParams.Add("ProductName", ddlWDFrom.SelectedItem.Text);
+        htParams.Add("Amount", txtWDAmount.Text);
+        htParams.Add("Periodicity", iPeriodicity);
 
         Hashtable htResult = ServiceCommon.Run("ClientFundTransfer.ProcessClientWithdrawRequest", htParams);
 
@@ -461,7 +465,9 @@ public partial class PG_FundsView : BasePage
                 return;
         }
 
+        string sMessage = lblMessage.Text;
         ddlMoveFrom_SelectedIndexChanged(null, null);
+        if (sMessage != "") lblMessage.Text = sMessage;
     }
 
     protected void btnSubmitAllocateFund_Click(object sender, EventArgs e)
@@ -474,12 +480,14 @@ public partial class PG_FundsView : BasePage
             if (msg == string.Empty)
             {
                 CallFundTranserHandler();
+                string sMessage = lblMessage.Text;
                 dvAllocateFund.Style.Add("display", "none");
                 dvWithdrawFund.Style.Add("display", "none");
                 divProduct.Style.Add("display", "block");
                 ddlMoveFrom.CssClass = "txtBoxSizeBorder";
                 ddlMoveFrom.SelectedIndex = 1;
                 ddlMoveFrom_SelectedIndexChanged(null, null);
+                if (sMessage != "") lblMessage.Text = sMessage;
             }
             else
             {
@@ -525,8 +533,8 @@ public partial class PG_FundsView : BasePage
 
         decimal nBalance = (decimal)htbalResult["nBalance"];
 
-        if ((nBalance - Convert.ToDecimal(txtAllocAmount.Text)) < Convert.ToDecimal(armin[0]))
-            return "Minimum amount should be Rs " + armin[0].ToString();
+        if ((nBalance - Convert.ToDecimal(txtAllocAmount.Text)) < Convert.ToDecimal(armin[armin.Length - 1]))
+            return "Minimum amount should be Rs " + armin[armin.Length - 1].ToString();
 
         return string.Empty;
     }
@@ -553,6 +561,7 @@ public partial class PG_FundsView : BasePage
         Hashtable htParams = new Hashtable();
         htParams["ConnectionString"] = ConnectionString;
         htParams["logHeader"] = $"{GrpCode}~{ClientId}";
+        htParams.Add("ClientID", ClientId);
         htParams.Add("FromProduct", ddlMoveFrom.SelectedItem.Value);
         htParams.Add("ToProduct", ddlMoveTo.SelectedItem.Value);
         htParams.Add("PReturnAmount", Math.Truncate(Convert.ToDecimal(txtAllocAmount.Text) * 100) / 100);

@@ -150,11 +150,14 @@ public partial class PG_FundsView
         BuildProductTable(divProduct);
         AddLiteral(divProduct, "\r\n                ");
         form.Controls.Add(divProduct);
+        BuildAllocateFund(form);
+        BuildWithdrawFund(form);
 
         AddLiteral(form, "\r\n                <div class=\"row label\">\r\n                    ");
         lblMessage = new FTWebControl.FTWebLabel();
         lblMessage.ID = "lblMessage";
         lblMessage.CssClass = "pL4 tcR";
+        lblMessage.EnableViewState = false;
         form.Controls.Add(lblMessage);
         AddLiteral(form, "\r\n                </div>\r\n            </div>\r\n        </div>\r\n        ");
 
@@ -269,19 +272,6 @@ public partial class PG_FundsView
         AddLiteral(cellSpacer, "\r\n");
         rowSpacer.Cells.Add(cellSpacer);
         tblProduct.Rows.Add(rowSpacer);
-
-        // Allocation and withdrawal panels
-        HtmlTableRow rowFunds = new HtmlTableRow();
-        HtmlTableCell cellFunds = new HtmlTableCell("td");
-        cellFunds.ColSpan = 2;
-        cellFunds.Attributes["style"] = "padding-left: 10px";
-        AddLiteral(cellFunds, "\r\n");
-        BuildAllocateFund(cellFunds);
-        AddLiteral(cellFunds, "\r\n");
-        BuildWithdrawFund(cellFunds);
-        AddLiteral(cellFunds, "\r\n");
-        rowFunds.Cells.Add(cellFunds);
-        tblProduct.Rows.Add(rowFunds);
 
         parent.Controls.Add(tblProduct);
     }
