@@ -98,4 +98,63 @@ public class FundsPageTests
         Assert.Equal("28,000.00", browser.Text("lblFromBalance"));
         Assert.Matches("<td[^>]*>Alpha Liquid Fund</td><td[^>]*>30,000.00</td>", browser.Page);
     }
+
+    [Fact]
+    public void AllocateFundsChecksTheProductPair()
+    {
+        Browser browser = Browser.SignedIn();
+        browser.PostBack("ddlMoveFrom", "ddlMoveFrom", "P101");
+
+        browser.PostBack("btnAllocateFunds");
+        Assert.Contains("<div id=\"dvAllocateFund\" class=\"row pA2 bdr\" style=\"display:block;\">", browser.Page);
+        Assert.Equal("", browser.Text("lblMessage"));
+
+        browser.PostBack("ddlMoveFrom", "ddlMoveFrom", "P201");
+        browser.PostBack("btnAllocateFunds");
+        Assert.Equal("The Fund Transfer Service is not configured for the Product Category. Please contact customer care.", browser.Text("lblMessage"));
+    }
+
+    [Fact]
+    public void SubmittedAllocationMovesTheFunds()
+    {
+        Browser browser = Browser.SignedIn();
+        browser.PostBack("ddlMoveFrom", "ddlMoveFrom", "P101");
+        browser.PostBack("btnAllocateFunds");
+
+        browser.PostBack("btnSubmitAllocateFund", "txtAllocAmount", "24500");
+        Assert.Equal("Minimum amount should be Rs 1000.00", browser.Text("lblMessage"));
+
+        browser.PostBack("btnSubmitAllocateFund", "txtAllocAmount", "1000.50");
+        Assert.Equal("23999.5|11000.5", Site.Sql("SELECT nBalance FROM ClientProduct WHERE sProductCode IN ('P101', 'P102') ORDER BY sProductCode;").Replace("\n", "|"));
+        Assert.Matches("<td[^>]*>Alpha Liquid Fund</td><td[^>]*>23,999.50</td>", browser.Page);
+        Assert.Matches("<td[^>]*>Alpha Ultra Short Fund</td><td[^>]*>11,000.50</td>", browser.Page);
+    }
+
+    [Fact]
+    public void SubmittedWithdrawalIsRecordedAndDeducted()
+    {
+        Browser browser = Browser.SignedIn();
+        browser.PostBack("ddlWDFrom", "ddlWDFrom", "P101");
+
+        browser.PostBack("btnWDSubmit", "txtWDAmount", "23000.01");
+        Assert.Equal("Fund Withdrawal Amount is more than eligible Amount.", browser.Text("lblMessage"));
+
+        browser.PostBack("btnWDSubmit", "txtWDAmount", "1500");
+        Assert.Equal("", browser.Text("lblMessage"));
+        Assert.Equal("1500", Site.Sql("SELECT nAmount FROM LiquidWithdrawal WHERE nAmount <> 2000;"));
+        browser.PostBack("ddlMoveFrom", "ddlMoveFrom", "P101");
+        Assert.Equal("21,500.00", browser.Text("lblFromBalance"));
+    }
+
+    [Fact]
+    public void ClearWithdrawalEmptiesTheAmountAndTheMessage()
+    {
+        Browser browser = Browser.SignedIn();
+        browser.PostBack("ddlWDFrom", "ddlWDFrom", "P101");
+        browser.PostBack("btnWDSubmit", "txtWDAmount", "x");
+        Assert.Equal("Invalid Amount.", browser.Text("lblMessage"));
+
+        browser.PostBack("btnWDClear", "txtWDAmount", "");
+        Assert.Equal("", browser.Text("lblMessage"));
+    }
 }
