@@ -466,7 +466,7 @@ public partial class PG_FundsView : BasePage
         }
 
         string sMessage = lblMessage.Text;
-        ddlMoveFrom_SelectedIndexChanged(null, null);
+        ddlWDFrom_SelectedIndexChanged(null, null);
         if (sMessage != "") lblMessage.Text = sMessage;
     }
 
@@ -485,7 +485,7 @@ public partial class PG_FundsView : BasePage
                 dvWithdrawFund.Style.Add("display", "none");
                 divProduct.Style.Add("display", "block");
                 ddlMoveFrom.CssClass = "txtBoxSizeBorder";
-                ddlMoveFrom.SelectedIndex = 1;
+                if (sMessage == "") ddlMoveFrom.SelectedIndex = 1;
                 ddlMoveFrom_SelectedIndexChanged(null, null);
                 if (sMessage != "") lblMessage.Text = sMessage;
             }
@@ -532,8 +532,11 @@ public partial class PG_FundsView : BasePage
             return $"An error occurred while processing your request. Please try again. Error: {htbalResult["Exception"]}";
 
         decimal nBalance = (decimal)htbalResult["nBalance"];
+        decimal nAmount;
+        if (!decimal.TryParse(txtAllocAmount.Text, out nAmount))
+            return "Invalid Amount.";
 
-        if ((nBalance - Convert.ToDecimal(txtAllocAmount.Text)) < Convert.ToDecimal(armin[armin.Length - 1]))
+        if ((nBalance - nAmount) < Convert.ToDecimal(armin[armin.Length - 1]))
             return "Minimum amount should be Rs " + armin[armin.Length - 1].ToString();
 
         return string.Empty;

@@ -121,6 +121,9 @@ public class FundsPageTests
         browser.PostBack("ddlMoveFrom", "ddlMoveFrom", "P101");
         browser.PostBack("btnAllocateFunds");
 
+        browser.PostBack("btnSubmitAllocateFund", "txtAllocAmount", "abc");
+        Assert.Equal("Invalid Amount.", browser.Text("lblMessage"));
+
         browser.PostBack("btnSubmitAllocateFund", "txtAllocAmount", "24500");
         Assert.Equal("Minimum amount should be Rs 1000.00", browser.Text("lblMessage"));
 
@@ -131,19 +134,35 @@ public class FundsPageTests
     }
 
     [Fact]
+    public void RefusedAllocationKeepsTheProductAndTheReason()
+    {
+        Site.Sql("INSERT INTO FundTransfer (sClientId, sFromProduct, sToProduct, nAmount, dtTransfer) VALUES ('C1001', 'P102', 'P101', 10, CURRENT_TIMESTAMP), ('C1001', 'P102', 'P101', 10, CURRENT_TIMESTAMP);");
+        Browser browser = Browser.SignedIn();
+        browser.PostBack("ddlMoveFrom", "ddlMoveFrom", "P102");
+        browser.PostBack("btnAllocateFunds");
+
+        browser.PostBack("btnSubmitAllocateFund", "txtAllocAmount", "1000");
+        Assert.Equal("Fund Transfer can be allowed only two times in a computation period", browser.Text("lblMessage"));
+        Assert.Contains("*P102=", browser.Options("ddlMoveFrom"));
+        Assert.Equal("10,000.00", browser.Text("lblFromBalance"));
+    }
+
+    [Fact]
     public void SubmittedWithdrawalIsRecordedAndDeducted()
     {
         Browser browser = Browser.SignedIn();
         browser.PostBack("ddlWDFrom", "ddlWDFrom", "P101");
 
+        Site.Sql("UPDATE ClientProduct SET nBalance = 24000 WHERE sProductCode = 'P101';");
         browser.PostBack("btnWDSubmit", "txtWDAmount", "23000.01");
         Assert.Equal("Fund Withdrawal Amount is more than eligible Amount.", browser.Text("lblMessage"));
+        Assert.Equal("24,000.00", browser.Text("lblWDBalance"));
 
         browser.PostBack("btnWDSubmit", "txtWDAmount", "1500");
         Assert.Equal("", browser.Text("lblMessage"));
         Assert.Equal("1500", Site.Sql("SELECT nAmount FROM LiquidWithdrawal WHERE nAmount <> 2000;"));
         browser.PostBack("ddlMoveFrom", "ddlMoveFrom", "P101");
-        Assert.Equal("21,500.00", browser.Text("lblFromBalance"));
+        Assert.Equal("20,500.00", browser.Text("lblFromBalance"));
     }
 
     [Fact]
