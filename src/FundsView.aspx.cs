@@ -211,7 +211,7 @@ public partial class PG_FundsView : BasePage
         {
             hdProduct.Value = ddlMoveFrom.SelectedItem.Text;
             ddlMoveTo.SelectedIndex = 1;
-            lblToBalance.Text = Convert.ToDecimal(hdbalance.Value).ToString("N2");
+            ddlMoveTo_SelectedIndexChanged(null, null);
 
             Hashtable htInput = new Hashtable();
             htInput.Add("DealerCode", DealerCode);
