@@ -307,19 +307,6 @@ public partial class PG_FundsView : BasePage
         CustArea12Withdrawal.Style.Add("display", "none");
         dvAllocateFund.Style.Add("display", "block");
         divProduct.Style.Add("display", "none");
-        int iPeriodicity = 0;
-        if (Periodicity.ToLower() == "d")
-        {
-            iPeriodicity = 1;
-        }
-        else if (Periodicity.ToLower() == "m")
-        {
-            iPeriodicity = 2;
-        }
-        else if (Periodicity.ToLower() == "q")
-        {
-            iPeriodicity = 3;
-        }
          // Prepare parameters for ServiceCommon.Run
         Hashtable htParams = new Hashtable();
         htParams["ConnectionString"] = ConnectionString;
@@ -509,8 +496,6 @@ public partial class PG_FundsView : BasePage
     /// <returns></returns>
     private string ValidateBeforeProceed()
     {
-        char[] carrSplit = { '|' };
-        string[] arrAMC = hdProduct.Value.Split(carrSplit);
         if (ddlMoveFrom.Items[ddlMoveFrom.SelectedIndex].Value == "0")
             return "Please select Move From Product";
         if (ddlMoveTo.Items[ddlMoveTo.SelectedIndex].Value == "0")
@@ -651,8 +636,6 @@ public partial class PG_FundsView : BasePage
     {
         decimal nBalance = 0;
         decimal nMonthsAllocated = 0;
-
-        nMonthsAllocated = 0;
 
         Hashtable htin = new Hashtable();
         htin.Add("ConnectionString", ConnectionString);
