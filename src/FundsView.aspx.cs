@@ -192,7 +192,7 @@ public partial class PG_FundsView : BasePage
 
         hdbalance.Value = nBalance.ToString();
 
-        lblFromBalance.Text = (Convert.ToDecimal(hdbalance.Value) - (nFromBalanceToLiquidWithdraw)).ToString("N2");
+        lblFromBalance.Text = (nBalance - nFromBalanceToLiquidWithdraw).ToString("N2");
 
 
         if (ddlMoveTo.Items.Count > 1)
@@ -522,7 +522,7 @@ public partial class PG_FundsView : BasePage
             return "Invalid Amount.";
 
         if ((nBalance - nAmount) < Convert.ToDecimal(armin[armin.Length - 1]))
-            return "Minimum amount should be Rs " + armin[armin.Length - 1].ToString();
+            return "Minimum amount should be Rs " + armin[armin.Length - 1];
 
         return string.Empty;
     }
@@ -653,7 +653,7 @@ public partial class PG_FundsView : BasePage
         }
         nBalance = (decimal)htbalResult["nBalance"];
 
-        lblWDBalance.Text = (Convert.ToDecimal(nBalance) - nMonthsAllocated).ToString("N2");
+        lblWDBalance.Text = (nBalance - nMonthsAllocated).ToString("N2");
         hdbalance.Value = nBalance.ToString();
         hdProduct.Value = ddlWDFrom.SelectedItem.Text;
         txtWDAmount.Text = "";
