@@ -228,15 +228,15 @@ public partial class PG_FundsView : BasePage
                 return;
             }
             string strData = htOutput["strData"].ToString();
-            string[] s = strData.Split('~');
+            string[] arrLists = strData.Split('~');
 
-            string[] arrProd = s[0].Split('|');
-            string[] arrBal1 = s[1].Split('|');
-            string[] arrCom = s[2].Split('|');
-            string[] arrWDAmt = s[3].Split('|');
+            string[] arrProd = arrLists[0].Split('|');
+            string[] arrBal = arrLists[1].Split('|');
+            string[] arrCom = arrLists[2].Split('|');
+            string[] arrWDAmt = arrLists[3].Split('|');
 
 
-            GetGridData(arrProd, arrBal1, arrCom, arrWDAmt);
+            GetGridData(arrProd, arrBal, arrCom, arrWDAmt);
 
             gvProductBalance.DataBind();
         }
